@@ -1,5 +1,5 @@
 using Aitex.Core.RT.Log;
-using Aitex.Core.Util;
+using Torrozo.Core.Util;
 using MECF.Framework.Common.Communications;
 using SecsGem.Core;
 using SecsGem.Core.Encoder;

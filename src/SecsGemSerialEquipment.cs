@@ -412,11 +412,7 @@ namespace SecsGemSerial.Core
             ec.Value = value.ToString();
             ec.ItemValue = ItemUtil.GetItem(ec.ValueType, value);
 
-            SecsMessage message = SecsSendMessageFactory.CreateS2F15Message(_options.DeviceId, new List<EquipmentConstant> { ec },
-                    HeaderType.ExcelSecs,
-                    0X00,
-                    1,
-                    0);
+            SecsMessage message = SecsSerialSendMessageFactory.CreateS2F15Message(_options.DeviceId, ec);
             return SendAndWaitReply(message, out reason);
         }
 

@@ -1,4 +1,4 @@
-using Aitex.Core.Util;
+using Torrozo.Core.Util;
 using SecsGem.Core;
 using SecsGem.Core.EnumData;
 using SecsGem.Core.ItemModel;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 
 using Aitex.Core.RT.Log;
-using Aitex.Core.Util;
+using Torrozo.Core.Util;
 using SecsGem.Core.Log;
 namespace SecsGemSerial.Core
 {

@@ -16,7 +16,7 @@ namespace SecsGemSerial.Core.Updater
         /// <summary>
         /// Set by implementations that need one-time setup, because Initialize runs on every reply.
         /// </summary>
-        internal bool isInitilized = false;
+        internal bool _initialized = false;
         public abstract void Initialize();
 
         private string _moduleName;

@@ -29,9 +29,9 @@ namespace SecsGemSerial.Core.Updater
         public override void Initialize()
         {
             // Subscribe only once, because the factory calls Initialize on every reply.
-            if (!isInitilized)
+            if (!_initialized)
             {
-                isInitilized = true;
+                _initialized = true;
                 DATA.Subscribe(ModuleName, _LCD_MESSAGE_, PollingTagReadMessageLst);
             }
         }

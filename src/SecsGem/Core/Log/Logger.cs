@@ -15,12 +15,12 @@ namespace SecsGem.Core.Log
     /// </summary>
     public class Logger
     {
-        public Logger()
+        public Logger(string moduleName)
         {
             // CreateRepository throws if a repository with this name already exists, so only one
-            // instance can be constructed per process.
-            Hierarchy hierarchy = (Hierarchy)LogManager.CreateRepository(G_Var_LogClass.SGC_LOGNAME);
-            hierarchy.Name = G_Var_LogClass.SGC_LOGNAME;
+            // instance can be constructed per module.
+            Hierarchy hierarchy = (Hierarchy)LogManager.CreateRepository(moduleName);
+            hierarchy.Name = moduleName;
             PatternLayout lo_patternLayout = new PatternLayout();
             RollingFileAppender lo_rollingFileAppender = new RollingFileAppender();
             lo_rollingFileAppender.Name = G_Var_LogClass.SGC_APPENDER;
@@ -40,7 +40,7 @@ namespace SecsGem.Core.Log
             hierarchy.Root.Level = Level.All;
             hierarchy.Configured = true;
             // Must come after Configured is set so the logger resolves against this repository.
-            m_log = LoggerManager.GetLogger(G_Var_LogClass.SGC_LOGNAME, G_Var_LogClass.SGC_LOGNAMESPACE);
+            m_log = LoggerManager.GetLogger(moduleName, G_Var_LogClass.SGC_LOGNAMESPACE);
         }
 
         private ILogger m_log = null;
@@ -55,6 +55,10 @@ namespace SecsGem.Core.Log
         public void Warn(string msg)
         {
             WriteLogger(msg, Level.Warn, LogFormat.Way);
+        }
+        public void Error(string msg)
+        {
+            WriteLogger(msg, Level.Error, LogFormat.Way);
         }
         public void Error(string msg, Exception ex)
         {

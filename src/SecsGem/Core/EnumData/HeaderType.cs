@@ -1,0 +1,9 @@
+namespace SecsGem.Core.EnumData
+{
+    public enum HeaderType
+    {
+        DataMessage,
+        ControlMessage,
+        ExcelSecs
+    }
+}

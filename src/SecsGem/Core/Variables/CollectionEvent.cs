@@ -1,0 +1,7 @@
+namespace SecsGem.Core.Variables
+{
+    public class CollectionEvent
+    {
+        public int Id { get; set; }
+    }
+}
