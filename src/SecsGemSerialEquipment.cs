@@ -475,7 +475,7 @@ namespace SecsGemSerial.Core
         public bool AutoMode(byte lpId, out string reason)
         {
             SecsMessage message = SecsSendMessageFactory.CreateS3F27Message(_options.DeviceId, lpId,
-                    0x00,
+                    0x01,
                     HeaderType.ExcelSecs,
                     0X00,
                     1,
@@ -488,7 +488,6 @@ namespace SecsGemSerial.Core
         /// </summary>
         public bool ManualMode(byte lpId, out string reason)
         {
-            // This sends the same mode byte, 0x00, as AutoMode.
             SecsMessage message = SecsSendMessageFactory.CreateS3F27Message(_options.DeviceId, lpId,
                     0x00,
                     HeaderType.ExcelSecs,

@@ -16,7 +16,7 @@ namespace SecsGemSerial.Core.Exceptions
         public const string LCD_MESSAGE_SEPARATOR = ";";
 
         // Keys "S{stream}F{function}", as the updater and notifier factories build them.
-        public const string S1F1_STREAM_FUNCTION = "S1F1";
+        public const string S1F2_STREAM_FUNCTION = "S1F2";
         public const string S1F4_STREAM_FUNCTION = "S1F4";
         public const string S1F6_STREAM_FUNCTION = "S1F6";
         public const string S2F22_STREAM_FUNCTION = "S2F22";

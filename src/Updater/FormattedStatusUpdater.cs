@@ -53,9 +53,8 @@ namespace SecsGemSerial.Core.Updater
             var item1 = data.DataItems[3];
             StoredData.ARM_SW = item1.GetValue();
             var pioInterface = ItemUtil.GetIntListPropertyValue(data.DataItems[4]);
-            // Needs at least five entries though only four are read; a four-entry list leaves the
-            // handoff fields unchanged.
-            if (pioInterface.Count > 4)
+            // The four handoff entries; a shorter list leaves the handoff fields unchanged.
+            if (pioInterface.Count >= 4)
             {
                 StoredData.PIO_LU = (byte) pioInterface[0];
                 StoredData.PIO_LRDY = (byte) pioInterface[1];

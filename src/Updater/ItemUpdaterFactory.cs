@@ -16,7 +16,7 @@ namespace SecsGemSerial.Core.Updater
         /// </summary>
         private static Dictionary<string, ItemDataUpdater> dataUpdaterDictionary = new Dictionary<string, ItemDataUpdater>()
         {
-            {Constants.S1F1_STREAM_FUNCTION,Singleton<OnLineUpdater>.Instance},
+            {Constants.S1F2_STREAM_FUNCTION,Singleton<OnLineUpdater>.Instance},
             {Constants.S1F4_STREAM_FUNCTION,Singleton<StatusVariableUpdater>.Instance},
             {Constants.S1F6_STREAM_FUNCTION,Singleton<FormattedStatusUpdater>.Instance},
             {Constants.S2F22_STREAM_FUNCTION,Singleton<RemoteCommandUpdater>.Instance},

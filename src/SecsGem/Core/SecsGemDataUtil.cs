@@ -56,18 +56,13 @@ namespace SecsGem.Core
         }
 
         /// <summary>
-        /// Adds the item, or replaces the one with the same id.
+        /// Adds the item unless one with the same id is registered.
         /// </summary>
         private static void Put<T>(List<T> items, T item, Predicate<T> sameId)
         {
-            int index = items.FindIndex(sameId);
-            if (index < 0)
+            if (!items.Exists(sameId))
             {
                 items.Add(item);
-            }
-            else
-            {
-                items[index] = item;
             }
         }
     }
