@@ -3,6 +3,9 @@
 using System;
 using System.Linq;
 using Torrozo.Core.RT.DataCenter;
+using Torrozo.Core.Util;
+using SecsGem.Core;
+using SecsGem.Core.ItemModel;
 using SecsGem.Core.Variables;
 using SecsGemSerial.Core;
 using SecsGemSerial.Core.EnumData;
@@ -29,6 +32,12 @@ namespace Example
             var equipment = new SecsGemSerialEquipment(Module, new SerialOptions { Port = args[0] }, new SecsGemSerialOptions());
             equipment.SerialEquipment = new Program();
             equipment.OnReceiveData += (sender, text) => Console.WriteLine(text);
+            // A registered primary is the caller's to answer: here with a single Ok byte.
+            equipment.OnMessageTriggerEvent += message =>
+            {
+                var header = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(message.Header);
+                equipment.SendSecsReplyMessage(new SecsMessage(header, new ByteItem(0)), out string replyReason);
+            };
             bool result = equipment.Initilize(out string reason);
             Console.WriteLine($"Initilize: {result} {reason}");
 
@@ -91,6 +100,11 @@ namespace Example
                         break;
                     case "notifyevent":
                         result = equipment.NotifyEvent(new CollectionEvent { Id = int.Parse(argument) }, out reason);
+                        break;
+                    case "external":
+                        string[] sf = argument.Split(' ');
+                        ExternalMessageUtil.RegisterTriggerEvent(int.Parse(sf[0]), int.Parse(sf[1]));
+                        result = true;
                         break;
                     default:
                         Console.WriteLine("unknown command: " + line);

@@ -291,8 +291,8 @@ namespace SecsGemSerial.Core
             // 发送完成复位主机判断标识
             this._isHost = false;
 
-            // 如果为Reply信息
-            if (message.Header.Function % 2 == 0 && _receiveStep == EnumSerialReceiveStep.WaitReply)
+            // 如果为Reply信息（偶数Function，或不带W-bit的S9错误消息）
+            if ((message.Header.Function % 2 == 0 || !message.Header.ReplyFlag) && _receiveStep == EnumSerialReceiveStep.WaitReply)
             {
                 // 如果为等待回复状态，则收到Host消息，因本程序不产生新数据，所以不对此消息进行操作，否则会将缓存清空，无法进行操作。
                 SerialLogMamager.Instance.Info(string.Format("Message not Reply! step:{0} -> next:ENQ", _receiveStep));
@@ -304,8 +304,8 @@ namespace SecsGemSerial.Core
                 this._isWaitingReceive = false;
             }
 
-            // Leaving WaitReply after an even-function send returns the receive loop to waiting
-            // for the next ENQ.
+            // Leaving WaitReply after sending an answer (a reply, or an S9 error without the
+            // W-bit) returns the receive loop to waiting for the next ENQ.
             return bRet;
         }
 

@@ -23,7 +23,7 @@ public class SerialLinkTests
     }
 
     [Fact]
-    public void BadLengthOrChecksumGetsNakAndAGoodBlockIsReceivedThenAnswered()
+    public async Task BadLengthOrChecksumGetsNakAndAGoodBlockIsReceivedThenAnswered()
     {
         _link.StartPair(out string linkPort, out string peerPort);
         var serial = new SecsGemSerial.Core.SecsGemSerial(new SerialOptions { Port = linkPort }, new SecsGemSerialOptions());
@@ -53,7 +53,7 @@ public class SerialLinkTests
                 block[i] = (byte)peer.ReadByte();
             }
             peer.Write(new[] { ACK }, 0, 1);
-            Assert.True(sent.Result);
+            Assert.True(await sent);
             Assert.Equal(new byte[] { 0x00, 0x00, 0x01, 0x02 }, block[..4]);
         }
         finally
