@@ -1,3 +1,4 @@
+using Torrozo.Core.Util;
 using SecsGem.Core.ItemModel;
 using SecsGem.Core.Validator;
 
@@ -15,14 +16,10 @@ namespace SecsGem.Core
                 : validateType == ValidateType.UnrecognizedFunction ? (byte)5 : (byte)7;
             byte[] rejectedHeader = null;
             rejected.EncodeTo(ref rejectedHeader);
-            SecsMessageHeader header = new SecsMessageHeader
-            {
-                ReverseBit = !rejected.ReverseBit,
-                DeviceId = rejected.DeviceId,
-                Stream = 9,
-                Function = function,
-                TransactionId = rejected.TransactionId
-            };
+            // Addressed as a reply to the rejected message, but as stream 9 and the error's function.
+            SecsMessageHeader header = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(rejected);
+            header.Stream = 9;
+            header.Function = function;
             return new SecsMessage(header, new ByteItem(rejectedHeader));
         }
     }
