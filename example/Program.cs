@@ -59,8 +59,11 @@ namespace Example
                         break;
                     case "status":
                         result = equipment.FormattedStatusRequest(out reason);
-                        var status = (FormattedStatusData)DATA.Poll(Module, "FormattedStatusData");
-                        Console.WriteLine(string.Join(" ", typeof(FormattedStatusData).GetProperties().Select(p => $"{p.Name}={p.GetValue(status)}")));
+                        if (result)
+                        {
+                            var status = (FormattedStatusData)DATA.Poll(Module, "FormattedStatusData");
+                            Console.WriteLine(string.Join(" ", typeof(FormattedStatusData).GetProperties().Select(p => $"{p.Name}={p.GetValue(status)}")));
+                        }
                         break;
                     case "report":
                         result = equipment.EnableReport(argument == "on", out reason);
