@@ -37,7 +37,7 @@ namespace SecsGemSerial.Core
         /// <summary>
         /// 未收到返回消息(回应)
         /// </summary>
-        private const byte NAK = 0x0F;
+        private const byte NAK = 0x15;
 
         /// <summary>
         /// 数据最大长度
@@ -187,7 +187,9 @@ namespace SecsGemSerial.Core
                 {
                     case EnumSerialReceiveStep.ENQ:
                         int enqIndex = _bufferMgr.FindIndex(ENQ);
-                        if (enqIndex >= 0)
+                        // While a send runs, the bytes before an ENQ are its answers (an ACK, say):
+                        // the ENQ is taken once the send has consumed them.
+                        if (enqIndex == 0 || (enqIndex > 0 && !_isHost))
                         {
                             // Discards everything up to and including the ENQ. Bytes before it
                             // cannot start a frame.
@@ -245,7 +247,18 @@ namespace SecsGemSerial.Core
                         if (dataBytes != null)
                         {
                             // 反序列化
-                            Desialize(dataBytes);
+                            try
+                            {
+                                Desialize(dataBytes);
+                            }
+                            catch (Exception ex)
+                            {
+                                // Items that can't be decoded, or a handler that throws, end the
+                                // exchange; the loop goes back to waiting for the next ENQ.
+                                SerialLogMamager.Instance.Error("Received message handling failed!", ex);
+                                _receiveStep = EnumSerialReceiveStep.ENQ;
+                                this._isWaitingReceive = false;
+                            }
 
                             // 更改状态，此时应为等待回复状态，除非程序自动回复error
                         }
@@ -338,6 +351,9 @@ namespace SecsGemSerial.Core
                 return false;
             }
 
+            // One retry count serves the block: its ENQ bids and its sends alike.
+            _retryCount = 0;
+
             // 发送ENQ，等待EOT消息
             if (!this.SendMessage(SendEnsure, new byte[] { ENQ }, EOT, checkReceiveDealing, out reason))
             {
@@ -371,11 +387,9 @@ namespace SecsGemSerial.Core
             // 发送数据
             sendInvokeAction(bytes);
 
-            _retryCount = 0;
             while (true)
             {
-                // Looks only at the oldest byte. Any other byte at the front blocks the match
-                // until the timeout.
+                // Looks only at the oldest byte.
                 byte[] rBytes = this._bufferMgr.GetBuffers(1);
 
                 // 确认发送信息是否需要接收数据处理,缓存中数据正在处理
@@ -393,6 +407,12 @@ namespace SecsGemSerial.Core
                     return true;
                 }
 
+                // Any other byte (a NAK, a stray byte) is dropped; an ENQ is left to the receive loop.
+                if (rBytes != null && rBytes[0] != ENQ)
+                {
+                    this._bufferMgr.Resize(1);
+                }
+
                 // 超时等待
                 if (DateTime.Now.Subtract(t1).TotalMilliseconds > this._secsOption.T2 * 1000)
                 {
@@ -402,7 +422,11 @@ namespace SecsGemSerial.Core
                         reason = string.Format("It had't receive the confirmation of message you sent! reasion:[exceed wait time. Expected data = {0}]", checkResponseCode);
                         return false;
                     }
-                    // 重新发送
+                    // 重新发送: a block goes again only after a new ENQ has been answered with EOT
+                    if (checkResponseCode == ACK && !this.SendMessage(SendEnsure, new byte[] { ENQ }, EOT, checkReceiveDealing, out reason))
+                    {
+                        return false;
+                    }
                     sendInvokeAction(bytes);
                     t1 = DateTime.Now;
                 }

@@ -25,7 +25,7 @@ namespace PluStandIn
         private const byte ENQ = 0x05;
         private const byte EOT = 0x04;
         private const byte ACK = 0x06;
-        private const byte NAK = 0x0F;
+        private const byte NAK = 0x15;
         private const int T1 = 1000;
         private const int T2 = 3000;
 
