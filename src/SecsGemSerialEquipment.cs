@@ -332,12 +332,13 @@ namespace SecsGemSerial.Core
                                                   replyMessage.Header.TransactionId);
             // A reply with no waiting request, for example after a timeout removed the token,
             // still updates the data but is otherwise dropped.
-            if (_replyToken.ContainsKey(key))
+            ReplyResult token;
+            if (_replyToken.TryGetValue(key, out token))
             {
                 // Reason is set before Result. The waiting loop reads Reason as soon as Result
                 // leaves -1.
-                _replyToken[key].Reason = reason;
-                _replyToken[key].Result = ret ? 1 : 0;
+                token.Reason = reason;
+                token.Result = ret ? 1 : 0;
             }
         }
 

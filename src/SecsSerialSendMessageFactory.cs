@@ -80,7 +80,7 @@ namespace SecsGemSerial.Core
 
         public static SecsMessage CreateS5F3Message(ushort deviceId, bool enabled, AlarmVariable alarmVariable)
         {
-            SecsMessageHeader header = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderPrimaryHeader(deviceId, (byte)S5F3.S5, (byte)S5F3.F3, HeaderType.ControlMessage, 0, 1, 0);
+            SecsMessageHeader header = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderPrimaryHeader(deviceId, (byte)S5F3.S5, (byte)S5F3.F3, HeaderType.DataMessage, 0, 1, 0);
 
             Item item = new ListItem();
 
