@@ -160,7 +160,7 @@ namespace SecsGemSerial.Core
         /// <param name="bytes">本次接收数据（缓存）</param>
         private void OnDataReceived(byte[] bytes)
         {
-            SerialLogMamager.Instance.WriteReceivedBuffer(bytes);
+            SerialLogManager.Instance.WriteReceivedBuffer(bytes);
             
             // Every received byte lands in the shared buffer. Both the receive loop and
             // SendMessage read handshake bytes from it.
@@ -198,7 +198,7 @@ namespace SecsGemSerial.Core
                             // 如果为Host，并此时正在发送消息时，不对消息进行接收处理
                             if (_isHost && _secsOption.Type != "H") // host
                             {
-                                SerialLogMamager.Instance.Info("It's host use, so data packaged has deserted!");
+                                SerialLogManager.Instance.Info("It's host use, so data packaged has deserted!");
                                 continue;
                             }
                             else
@@ -211,7 +211,7 @@ namespace SecsGemSerial.Core
 
                                 // EOT has already been sent at this point, so the sender may now
                                 // transmit the length byte.
-                                SerialLogMamager.Instance.Info(string.Format("Received data header succeed! step:{0} -> next:LENGTH", _receiveStep));
+                                SerialLogManager.Instance.Info(string.Format("Received data header succeed! step:{0} -> next:LENGTH", _receiveStep));
 
                                 // 更改状态
                                 _receiveStep = EnumSerialReceiveStep.LENGTH;
@@ -227,7 +227,7 @@ namespace SecsGemSerial.Core
                             this._isWaitingReceive = false;
 
                             // 数据出错
-                            SerialLogMamager.Instance.Info(string.Format("Received data length failed! step:{0} -> next:ENQ", _receiveStep));
+                            SerialLogManager.Instance.Info(string.Format("Received data length failed! step:{0} -> next:ENQ", _receiveStep));
 
                             // 更改状态
                             _receiveStep = EnumSerialReceiveStep.ENQ;
@@ -235,7 +235,7 @@ namespace SecsGemSerial.Core
                             continue;
                         }
 
-                        SerialLogMamager.Instance.Info(string.Format("Received data length succeed! step:{0} -> next:DATA", _receiveStep));
+                        SerialLogManager.Instance.Info(string.Format("Received data length succeed! step:{0} -> next:DATA", _receiveStep));
 
                         // dataLength is kept across loop passes for the DATA step.
                         _receiveStep = EnumSerialReceiveStep.DATA;
@@ -255,7 +255,7 @@ namespace SecsGemSerial.Core
                             {
                                 // Items that can't be decoded, or a handler that throws, end the
                                 // exchange; the loop goes back to waiting for the next ENQ.
-                                SerialLogMamager.Instance.Error("Received message handling failed!", ex);
+                                SerialLogManager.Instance.Error("Received message handling failed!", ex);
                                 _receiveStep = EnumSerialReceiveStep.ENQ;
                                 this._isWaitingReceive = false;
                             }
@@ -268,7 +268,7 @@ namespace SecsGemSerial.Core
                             this._isWaitingReceive = false;
 
                             // 数据出错
-                            SerialLogMamager.Instance.Info(string.Format("Received data failed! step:{0} -> next:ENQ", _receiveStep));
+                            SerialLogManager.Instance.Info(string.Format("Received data failed! step:{0} -> next:ENQ", _receiveStep));
 
                             // 更改状态
                             _receiveStep = EnumSerialReceiveStep.ENQ;
@@ -308,7 +308,7 @@ namespace SecsGemSerial.Core
             if ((message.Header.Function % 2 == 0 || !message.Header.ReplyFlag) && _receiveStep == EnumSerialReceiveStep.WaitReply)
             {
                 // 如果为等待回复状态，则收到Host消息，因本程序不产生新数据，所以不对此消息进行操作，否则会将缓存清空，无法进行操作。
-                SerialLogMamager.Instance.Info(string.Format("Message not Reply! step:{0} -> next:ENQ", _receiveStep));
+                SerialLogManager.Instance.Info(string.Format("Message not Reply! step:{0} -> next:ENQ", _receiveStep));
 
                 // 更改状态
                 _receiveStep = EnumSerialReceiveStep.ENQ;
@@ -357,7 +357,7 @@ namespace SecsGemSerial.Core
             // 发送ENQ，等待EOT消息
             if (!this.SendMessage(SendEnsure, new byte[] { ENQ }, EOT, checkReceiveDealing, out reason))
             {
-                SerialLogMamager.Instance.Error("Request to response. Error reason: " + reason);
+                SerialLogManager.Instance.Error("Request to response. Error reason: " + reason);
                 return false;
             }
 
@@ -365,7 +365,7 @@ namespace SecsGemSerial.Core
             var bRet = this.SendMessage(SendMessage, bytes, ACK, checkReceiveDealing, out reason);
             if (!bRet)
             {
-                SerialLogMamager.Instance.Error("Start sending message failed. Error reason: " + reason);
+                SerialLogManager.Instance.Error("Start sending message failed. Error reason: " + reason);
             }
             return bRet;
         }
@@ -462,7 +462,7 @@ namespace SecsGemSerial.Core
                         return lenght;
                     else
                     {
-                        SerialLogMamager.Instance.Error(string.Format("Received data lenght is NOT correct! lenght = {0}. ", lenght));
+                        SerialLogManager.Instance.Error(string.Format("Received data lenght is NOT correct! lenght = {0}. ", lenght));
                         
                         // Drains the line and replies NAK before returning.
                         ClearBufferIfError();
@@ -473,7 +473,7 @@ namespace SecsGemSerial.Core
                 if (DateTime.Now.Subtract(t1).TotalMilliseconds > this._secsOption.T2 * 1000)
                 {
                     SendEnsure(new byte[] { NAK });
-                    SerialLogMamager.Instance.Error("Received data lenght failed! The NAK ensure data will send to Host!");
+                    SerialLogManager.Instance.Error("Received data lenght failed! The NAK ensure data will send to Host!");
                     return -1;
                 }
                 
@@ -489,7 +489,7 @@ namespace SecsGemSerial.Core
         {
             // The frame is complete only when length data bytes plus 2 checksum bytes are
             // buffered.
-            SerialLogMamager.Instance.Info(string.Format("Target Length is {0}.", length));
+            SerialLogManager.Instance.Info(string.Format("Target Length is {0}.", length));
 
             DateTime t1 = DateTime.Now;
             int index = 0;
@@ -501,7 +501,7 @@ namespace SecsGemSerial.Core
                 {
                     index = count;
 
-                    SerialLogMamager.Instance.Info(string.Format("Current Length is {0}.", count));
+                    SerialLogManager.Instance.Info(string.Format("Current Length is {0}.", count));
 
                     if (count >= length + 2)
                     {
@@ -515,7 +515,7 @@ namespace SecsGemSerial.Core
 
                         if (!CRC16.CheckCRC16(bytes, crcBytes))
                         {
-                            SerialLogMamager.Instance.Error("Received message CRC16 check failed!");
+                            SerialLogManager.Instance.Error("Received message CRC16 check failed!");
 
                             ClearBufferIfError();
                             return null;
@@ -546,7 +546,7 @@ namespace SecsGemSerial.Core
 
             // Sends NAK on an incomplete frame.
             SendEnsure(new byte[] { NAK });
-            SerialLogMamager.Instance.Error("Receive message failed! because the data no receive FULLY!");
+            SerialLogManager.Instance.Error("Receive message failed! because the data no receive FULLY!");
             return null;
         }
 
@@ -558,7 +558,7 @@ namespace SecsGemSerial.Core
         {
             _serial.Write(bytes);
 
-            SerialLogMamager.Instance.WriteSendBuffer(bytes);
+            SerialLogManager.Instance.WriteSendBuffer(bytes);
 
             return true;
         }
@@ -580,7 +580,7 @@ namespace SecsGemSerial.Core
             // and GetData read them in that order.
             _serial.Write(dataLength);
 
-            SerialLogMamager.Instance.WriteSendBuffer(dataLength);
+            SerialLogManager.Instance.WriteSendBuffer(dataLength);
 
             // Delay 10ms 
             Thread.Sleep(10);
@@ -588,7 +588,7 @@ namespace SecsGemSerial.Core
             // 发送Data
             _serial.Write(bytes);
 
-            SerialLogMamager.Instance.WriteSendBuffer(bytes);
+            SerialLogManager.Instance.WriteSendBuffer(bytes);
 
             Thread.Sleep(10);
 
@@ -597,7 +597,7 @@ namespace SecsGemSerial.Core
 
             _serial.Write(crcBytes);
 
-            SerialLogMamager.Instance.WriteSendBuffer(crcBytes);
+            SerialLogManager.Instance.WriteSendBuffer(crcBytes);
 
             return true;
         }
@@ -635,19 +635,19 @@ namespace SecsGemSerial.Core
 
             // 记录反序列数据
             string msg = "RECV: " + SmlSerializationUtil.SerializeItemToString(secsMessage);
-            SerialLogMamager.Instance.Info(msg);
+            SerialLogManager.Instance.Info(msg);
 
             // 确定状态
             if (secsMessage.Header.Function % 2 != 0 && secsMessage.Header.ReplyFlag)
             {
-                SerialLogMamager.Instance.Info(string.Format("Message received is Replied! step:{0} -> next:ENQ", _receiveStep));
+                SerialLogManager.Instance.Info(string.Format("Message received is Replied! step:{0} -> next:ENQ", _receiveStep));
                 // 更改状态
                 _receiveStep = EnumSerialReceiveStep.WaitReply;
             }
             else
             {
                 // 如果为等待回复状态，则收到Host消息，因本程序不产生新数据，所以不对此消息进行操作，否则会将缓存清空，无法进行操作。
-                SerialLogMamager.Instance.Info(string.Format("Message not Reply! step:{0} -> next:ENQ", _receiveStep));
+                SerialLogManager.Instance.Info(string.Format("Message not Reply! step:{0} -> next:ENQ", _receiveStep));
                 // 更改状态
                 _receiveStep = EnumSerialReceiveStep.ENQ;
 

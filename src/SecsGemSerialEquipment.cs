@@ -83,7 +83,7 @@ namespace SecsGemSerial.Core
             _options = secsOptions;
             _serial = new SecsGemSerial(serialOptions, secsOptions);
             _moduleName = moduleName;
-            Singleton<SerialLogMamager>.Instance.Initialize(moduleName);
+            Singleton<SerialLogManager>.Instance.Initialize(moduleName);
         }
 
         /// <summary>
@@ -254,7 +254,7 @@ namespace SecsGemSerial.Core
             var result = _serial.SendSecsMessage(message, true, out reason);
             if (!result)
             {
-                Singleton<SerialLogMamager>.Instance.Error(string.Format("Send Message Failed. Stream {0} Function {1}. Detail:{2} ", message.Header.Stream, message.Header.Function, reason));
+                Singleton<SerialLogManager>.Instance.Error(string.Format("Send Message Failed. Stream {0} Function {1}. Detail:{2} ", message.Header.Stream, message.Header.Function, reason));
             }
             return result;
         }
@@ -312,7 +312,7 @@ namespace SecsGemSerial.Core
             {
                 var sendInfo = "Send:" + SmlSerializationUtil.SerializeItemToString(secsMessage);
                 OnReceiveData(this, sendInfo);
-                Singleton<SerialLogMamager>.Instance.Info(sendInfo);
+                Singleton<SerialLogManager>.Instance.Info(sendInfo);
             }
         }
 

@@ -68,7 +68,7 @@ namespace SecsGem.Core.Log
         {
             WriteLogger(msg, Level.Info, LogFormat.Equipment);
         }
-        public void WritHostInfo(string msg)
+        public void WriteHostInfo(string msg)
         {
             WriteLogger(msg, Level.Info, LogFormat.Host);
         }

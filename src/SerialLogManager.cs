@@ -10,7 +10,7 @@ namespace SecsGemSerial.Core
     /// A process-wide instance, so Initialize must run once before any write method. Until then
     /// _logger is null.
     /// </summary>
-    public class SerialLogMamager : Singleton<SerialLogMamager>
+    public class SerialLogManager : Singleton<SerialLogManager>
     {
         /// <summary>
         /// 模块名
@@ -131,8 +131,7 @@ namespace SecsGemSerial.Core
         /// <param name="msg">日志信息</param>
         public void WriteHostInfo(string msg)
         {
-            // Note the callee name WritHostInfo as it stands on Logger.
-            _logger.WritHostInfo(msg);
+            _logger.WriteHostInfo(msg);
         }
         #endregion
     }
