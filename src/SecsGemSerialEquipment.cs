@@ -100,9 +100,9 @@ namespace SecsGemSerial.Core
             SecsGemDataUtil.Init(_moduleName, data);
 
             //Build EquipmentVariables
-            InitilizeVariables(data.EquipmentVariables);
-            InitilizeAlarms(data.EquipmentVariables);
-            InitilizeConstants(data.EquipmentVariables);
+            InitializeVariables(data.EquipmentVariables);
+            InitializeAlarms(data.EquipmentVariables);
+            InitializeConstants(data.EquipmentVariables);
             // Variables, alarms and constants are already registered at this point, even if the
             // serial link then fails to open.
             if (!_serial.Initialize(out reason))
@@ -111,7 +111,7 @@ namespace SecsGemSerial.Core
             }
             // Subscribe only after the port opened, so incoming messages are handled only on a
             // live link.
-            _serial.OnReceiveSecsMessage += InitilizeVariables;
+            _serial.OnReceiveSecsMessage += OnSecsMessageReceived;
             if (_options.Type == DataAccessType.Equipment)
                 Task.Run(() => OnStartUpTimerElapsed());
             return true;
@@ -121,7 +121,7 @@ namespace SecsGemSerial.Core
         /// Called when a secs message is received.
         /// </summary>
         /// <param name="receiveSecsMessage">The receive secs message.</param>
-        private void InitilizeVariables(SecsMessage receiveSecsMessage)
+        private void OnSecsMessageReceived(SecsMessage receiveSecsMessage)
         {
             if (OnReceiveData != null)
             {
@@ -133,7 +133,7 @@ namespace SecsGemSerial.Core
             // reply to one of our requests.
             if (receiveSecsMessage.Header.Function % 2 != 0 && receiveSecsMessage.Header.ReplyFlag)
             {
-                UpdateRecivedEventData(receiveSecsMessage);
+                UpdateReceivedEventData(receiveSecsMessage);
             }
             else
             {
@@ -142,9 +142,9 @@ namespace SecsGemSerial.Core
         }
 
         /// <summary>
-        /// Initilizes the variables.
+        /// Initializes the variables.
         /// </summary>
-        private void InitilizeVariables(EquipmentVariables variables)
+        private void InitializeVariables(EquipmentVariables variables)
         {
             StatusVariable v = new StatusVariable()
             {
@@ -177,9 +177,9 @@ namespace SecsGemSerial.Core
         }
 
         /// <summary>
-        /// Initilizes the alarms.
+        /// Initializes the alarms.
         /// </summary>
-        private void InitilizeAlarms(EquipmentVariables variables)
+        private void InitializeAlarms(EquipmentVariables variables)
         {
             AlarmVariable alarm1 = new AlarmVariable()
             {
@@ -204,9 +204,9 @@ namespace SecsGemSerial.Core
         }
 
         /// <summary>
-        /// Initilizes the constants.
+        /// Initializes the constants.
         /// </summary>
-        private void InitilizeConstants(EquipmentVariables variables)
+        private void InitializeConstants(EquipmentVariables variables)
         {
             EquipmentConstant constant = new EquipmentConstant()
             {
@@ -267,35 +267,35 @@ namespace SecsGemSerial.Core
             return _serial.SendSecsMessage(message, false, out reason);
         }
         /// <summary>
-        /// Updates the recived event data.
+        /// Updates the received event data.
         /// </summary>
-        /// <param name="recivedMessage"></param>
-        private void UpdateRecivedEventData(SecsMessage recivedMessage)
+        /// <param name="receivedMessage"></param>
+        private void UpdateReceivedEventData(SecsMessage receivedMessage)
         {
-            ValidateType validType = ValidatorFactory.CreateValidator(recivedMessage).Validate(recivedMessage);
+            ValidateType validType = ValidatorFactory.CreateValidator(receivedMessage).Validate(receivedMessage);
             if (validType == ValidateType.Successful)
             {
                 // Callback by external call
-                if (ExternalMessageUtil.IsTriggerEventHandle(recivedMessage.Header.Stream, recivedMessage.Header.Function))
+                if (ExternalMessageUtil.IsTriggerEventHandle(receivedMessage.Header.Stream, receivedMessage.Header.Function))
                 {
                     if (OnMessageTriggerEvent != null)
                     {
-                        OnMessageTriggerEvent(recivedMessage);
+                        OnMessageTriggerEvent(receivedMessage);
                     }
                     return;
                 }
                 //Validation Passed
-                SecsMessage replyMessage = ResponserFactory.CreateResponser(recivedMessage).Reply(_moduleName, recivedMessage);
+                SecsMessage replyMessage = ResponserFactory.CreateResponser(receivedMessage).Reply(_moduleName, receivedMessage);
                 LogAndCallReceiveData(replyMessage);
                 string reason;
                 _serial.SendSecsMessage(replyMessage, false, out reason);
-                ItemDataNotifier notifier = ItemNotifierFactory.CreateNotifier(recivedMessage);
+                ItemDataNotifier notifier = ItemNotifierFactory.CreateNotifier(receivedMessage);
                 notifier.SerialEquipment = SerialEquipment;
-                notifier.Notify(recivedMessage);
+                notifier.Notify(receivedMessage);
             }
             else
             {
-                SecsMessage errorMessage = SecsReplyMessageFactory.CreateErrorMessageReply(validType, recivedMessage.Header);
+                SecsMessage errorMessage = SecsReplyMessageFactory.CreateErrorMessageReply(validType, receivedMessage.Header);
                 LogAndCallReceiveData(errorMessage);
                 string reason;
                 _serial.SendSecsMessage(errorMessage, false, out reason);
@@ -402,7 +402,7 @@ namespace SecsGemSerial.Core
         /// <returns>System.Boolean.</returns>
         public bool EnableReport(bool enableReport, out string reason)
         {
-            // Constant 0 is the ONLINE CONTROL constant created in InitilizeConstants. Report
+            // Constant 0 is the ONLINE CONTROL constant created in InitializeConstants. Report
             // enabling reuses it with value 0 or 1.
             EquipmentConstant ec = SecsGemDataUtil.GetEquipmentConstantById(_moduleName, 0);
             int value = 0;
