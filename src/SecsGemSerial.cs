@@ -151,7 +151,7 @@ namespace SecsGemSerial.Core
         /// <param name="msg">消息</param>
         private void OnErrorHappen(string msg)
         {
-            Aitex.Core.RT.Log.LOG.Error("SECS - " + _serial.PortName + ": " + msg , 2);
+            LOG.Error("SECS - " + _serial.PortName + ": " + msg , 2);
         }
         
         /// <summary>
@@ -249,7 +249,7 @@ namespace SecsGemSerial.Core
                             // 反序列化
                             try
                             {
-                                Desialize(dataBytes);
+                                Deserialize(dataBytes);
                             }
                             catch (Exception ex)
                             {
@@ -443,7 +443,7 @@ namespace SecsGemSerial.Core
         private int GetDataLength()
         {
             // The buffer is polled with no sleep until a byte or the T2 timeout.
-            byte lenght = 0;
+            byte length = 0;
             DateTime t1 = DateTime.Now;
 
             while (true)
@@ -451,18 +451,18 @@ namespace SecsGemSerial.Core
                 var bRet = this._bufferMgr.GetBuffers(1);
                 if (bRet != null)
                 {
-                    lenght = bRet[0];
+                    length = bRet[0];
 
                     // The length byte is consumed whether or not it is accepted.
                     this._bufferMgr.Resize(bRet.Length);
 
                     // Anything shorter than the 10-byte header, or longer than the one-byte limit,
                     // is rejected.
-                    if (lenght >= MIN_DATA_LENGTH && lenght <= MAX_DATA_LENGTH)
-                        return lenght;
+                    if (length >= MIN_DATA_LENGTH && length <= MAX_DATA_LENGTH)
+                        return length;
                     else
                     {
-                        SerialLogManager.Instance.Error(string.Format("Received data lenght is NOT correct! lenght = {0}. ", lenght));
+                        SerialLogManager.Instance.Error(string.Format("Received data lenght is NOT correct! lenght = {0}. ", length));
                         
                         // Drains the line and replies NAK before returning.
                         ClearBufferIfError();
@@ -606,7 +606,7 @@ namespace SecsGemSerial.Core
         /// 反序列化
         /// </summary>
         /// <param name="bytes">数据</param>
-        private void Desialize(byte[] bytes)
+        private void Deserialize(byte[] bytes)
         {
             // 反序列化头信息
             byte[] bHeader = new byte[10];
@@ -624,10 +624,9 @@ namespace SecsGemSerial.Core
             if (bytes.Length > bHeader.Length)
             {
                 byte[] bBody = new byte[bytes.Length - bHeader.Length];
-                int i = 0;
                 Array.Copy(bytes, bHeader.Length, bBody, 0, bBody.Length);
 
-                item = SecsGem.Core.ItemDecoder.Decode(bBody, out i);
+                item = ItemDecoder.Decode(bBody, out _);
             }
 
             // 包装Secs消息
