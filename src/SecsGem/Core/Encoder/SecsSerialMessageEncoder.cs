@@ -30,8 +30,6 @@ namespace SecsGem.Core.Encoder
                 dataLen = itemData.Length;
             }
 
-            BinaryConvert.GetBytesLittleEndian(dataLen + headerData.Length);
-
             // Total size is the header length plus the body length. A 10-byte header with a
             // 20-byte body gives a 30-byte buffer.
             byte[] buf = new byte[headerData.Length + dataLen];
