@@ -15,7 +15,7 @@ namespace SecsGemSerial.Core.Updater
         /// <summary>
         /// The notifiers by stream and function.
         /// </summary>
-        private static Dictionary<string, ItemDataNotifier> dataUpdaterDictionary = new Dictionary<string, ItemDataNotifier>()
+        private static Dictionary<string, ItemDataNotifier> notifierDictionary = new Dictionary<string, ItemDataNotifier>()
         {
             {Constants.S2F41_STREAM_FUNCTION,Singleton<OnlineNotifier>.Instance},
             {Constants.S2F49_STREAM_FUNCTION,Singleton<AlarmNotifier>.Instance},
@@ -32,18 +32,18 @@ namespace SecsGemSerial.Core.Updater
             string key = string.Format("S{0}F{1}",
                                          secsMessage.Header.Stream,
                                          secsMessage.Header.Function);
-            ItemDataNotifier dataUpdater = null;
-            if (dataUpdaterDictionary.ContainsKey(key))
+            ItemDataNotifier notifier = null;
+            if (notifierDictionary.ContainsKey(key))
             {
-                dataUpdater = dataUpdaterDictionary[key];
+                notifier = notifierDictionary[key];
             }
             else
             {
                 // An unlisted message gets the no-op style NotSupportNotifier instead of null, so
                 // callers never need a null check.
-                dataUpdater = Singleton<NotSupportNotifier>.Instance;
+                notifier = Singleton<NotSupportNotifier>.Instance;
             }
-            return dataUpdater;
+            return notifier;
         }
     }
 }
