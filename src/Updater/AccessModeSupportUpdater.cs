@@ -23,11 +23,11 @@ namespace SecsGemSerial.Core.Updater
             reason = Function.NONE;
             
             // Item 0 holds the acknowledge code. Any value other than Ok fails.
-            SecsCAACK ack3 = (SecsCAACK)ItemUtil.GetBytePropertyValue(data.DataItems[0]);
-            bool ret = (ack3 == SecsCAACK.Ok);
-            if (ack3 != SecsCAACK.Ok)
+            SecsCAACK caack = (SecsCAACK)ItemUtil.GetBytePropertyValue(data.DataItems[0]);
+            bool ret = (caack == SecsCAACK.Ok);
+            if (caack != SecsCAACK.Ok)
             {
-                reason = EnumUtil.GetEnumDescription(ack3);
+                reason = EnumUtil.GetEnumDescription(caack);
             }
             return ret;
         }

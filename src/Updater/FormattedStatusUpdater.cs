@@ -48,10 +48,8 @@ namespace SecsGemSerial.Core.Updater
 
             // DataItems[2] to [4] are read without a count check, so a reply with fewer than five
             // items throws here.
-            var item = data.DataItems[2];
-            StoredData.RDYST = (EnumData.EnumReadyStatus) ItemUtil.GetBytePropertyValue(item);
-            var item1 = data.DataItems[3];
-            StoredData.ARM_SW = item1.GetValue();
+            StoredData.RDYST = (EnumData.EnumReadyStatus) ItemUtil.GetBytePropertyValue(data.DataItems[2]);
+            StoredData.ARM_SW = data.DataItems[3].GetValue();
             var pioInterface = ItemUtil.GetIntListPropertyValue(data.DataItems[4]);
             // The four handoff entries; a shorter list leaves the handoff fields unchanged.
             if (pioInterface.Count >= 4)

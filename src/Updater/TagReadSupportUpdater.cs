@@ -15,7 +15,7 @@ namespace SecsGemSerial.Core.Updater
         /// The lcd msg lst
         /// </summary>
         private List<string> lcdMsgLst = new List<string>();
-        private  const string _LCD_MESSAGE_ = "LCDMessage";
+        private const string VARIABLE_LCD_MESSAGE = "LCDMessage";
         /// <summary>
         /// Gets the LCD message LST.
         /// </summary>
@@ -32,7 +32,7 @@ namespace SecsGemSerial.Core.Updater
             if (!_initialized)
             {
                 _initialized = true;
-                DATA.Subscribe(ModuleName, _LCD_MESSAGE_, PollingTagReadMessageLst);
+                DATA.Subscribe(ModuleName, VARIABLE_LCD_MESSAGE, PollingTagReadMessageLst);
             }
         }
 
@@ -56,8 +56,7 @@ namespace SecsGemSerial.Core.Updater
             {
                 reason = EnumUtil.GetEnumDescription(ack1LCDMessage);
             }
-            Item lcdmsg = data.DataItems[4];
-            LcdMessageLst = ItemUtil.GetStringListPropertyValue(lcdmsg);
+            LcdMessageLst = ItemUtil.GetStringListPropertyValue(data.DataItems[4]);
             return ret;
         }
     }
