@@ -50,11 +50,9 @@ namespace SecsGemSerial.Core
             subItem.AddItem(new ShortItem(data.TLRPOS));
             item.AddItem(subItem);
 
-            Item rdys = new ByteItem((byte)data.RDYST);
-            item.AddItem(rdys);
+            item.AddItem(new ByteItem((byte)data.RDYST));
 
-            Item swItem = new StringItem(DataFormat.ASCII, data.ARM_SW);
-            item.AddItem(swItem);
+            item.AddItem(new StringItem(DataFormat.ASCII, data.ARM_SW));
 
             subItem = new ListItem();
             subItem.AddItem(new ByteItem(data.PIO_LU));
@@ -85,13 +83,9 @@ namespace SecsGemSerial.Core
             Item item = new ListItem();
 
             // 0x80 marks the alarm as set or enabled, and 0x00 marks it as cleared.
-            byte bAlarm = enabled ? (byte)0x80 : (byte)0x00;
-
-            Item alarmIItem = new ByteItem(bAlarm);
-            item.AddItem(alarmIItem);
+            item.AddItem(new ByteItem(enabled ? (byte)0x80 : (byte)0x00));
             // The alarm ID is sent as an unsigned 16-bit value.
-            Item alarmUShortItem = new UShortItem((ushort)alarmVariable.Id);
-            item.AddItem(alarmUShortItem);
+            item.AddItem(new UShortItem((ushort)alarmVariable.Id));
 
             return new SecsMessage(header, item);
         }
@@ -101,11 +95,9 @@ namespace SecsGemSerial.Core
             SecsMessageHeader header = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderPrimaryHeader(deviceId, (byte)S6F3.S6, (byte)S6F3.F3, HeaderType.DataMessage, 0, 1, 0);
             Item item = new ListItem();
             // The leading type byte is always 0.
-            Item typeItem = new ByteItem(new byte[]{0});
-            item.AddItem(typeItem);
+            item.AddItem(new ByteItem(new byte[]{0}));
             // The event ID is cast to a byte, so IDs above 255 wrap.
-            Item eventItem = new ByteItem((byte)collectionEvent.Id);
-            item.AddItem(eventItem);
+            item.AddItem(new ByteItem((byte)collectionEvent.Id));
 
             return new SecsMessage(header, item);
         }
