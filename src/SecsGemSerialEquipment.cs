@@ -513,10 +513,9 @@ namespace SecsGemSerial.Core
                     0);
             if (SendAndWaitReply(message, out reason))
             {
-                List<string> lcdMsg = Singleton<TagReadSupportUpdater>.Instance.LcdMessageLst;
                 // The LCD lines come from the shared TagReadSupportUpdater filled by the S4F102
                 // reply. They are only read after a successful reply.
-                return string.Join(Constants.LCD_MESSAGE_SEPARATOR, lcdMsg);
+                return string.Join(Constants.LCD_MESSAGE_SEPARATOR, Singleton<TagReadSupportUpdater>.Instance.LcdMessageLst);
             }
 
             return Function.NONE;
@@ -617,8 +616,7 @@ namespace SecsGemSerial.Core
 
             if (!SendSecsMessage(message, out reason))
             {
-                ReplyResult mss;
-                _replyToken.TryRemove(tokenKey, out mss);
+                _replyToken.TryRemove(tokenKey, out _);
                 return false;
             }
 
@@ -636,10 +634,7 @@ namespace SecsGemSerial.Core
                 }
                 if (token.Result == -1)
                 {
-                    DateTime end = DateTime.Now;
-                    TimeSpan span = end.Subtract(start);
-
-                    if (span.TotalMilliseconds > _timeoutForWaitId * 1000)
+                    if (DateTime.Now.Subtract(start).TotalMilliseconds > _timeoutForWaitId * 1000)
                     {
                         reason = $"The response waitting timeout, no reply message in {_timeoutForWaitId} seconds.";
                         // The token is removed on timeout, so a late reply finds no key and is
