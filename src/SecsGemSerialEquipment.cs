@@ -422,7 +422,7 @@ namespace SecsGemSerial.Core
         /// </summary>
         public bool LocalControl(out string reason)
         {
-            SecsMessage message = SecsSendMessageFactory.CreateS2F19Message(_options.DeviceId, 0x01,
+            SecsMessage message = SecsSendMessageFactory.CreateS2F19Message(_options.DeviceId, (byte)EnumRIC.LocalControlMode,
                     HeaderType.ExcelSecs,
                     0X00,
                     1,
@@ -435,7 +435,7 @@ namespace SecsGemSerial.Core
         /// </summary>
         public bool RemoteControl(out string reason)
         {
-            SecsMessage message = SecsSendMessageFactory.CreateS2F19Message(_options.DeviceId, 0x41,
+            SecsMessage message = SecsSendMessageFactory.CreateS2F19Message(_options.DeviceId, (byte)EnumRIC.HostReadyRemoteMode,
                     HeaderType.ExcelSecs,
                     0X00,
                     1,
@@ -476,7 +476,7 @@ namespace SecsGemSerial.Core
         public bool AutoMode(byte lpId, out string reason)
         {
             SecsMessage message = SecsSendMessageFactory.CreateS3F27Message(_options.DeviceId, lpId,
-                    0x01,
+                    (byte)EnumAccessMode.Auto,
                     HeaderType.ExcelSecs,
                     0X00,
                     1,
@@ -490,7 +490,7 @@ namespace SecsGemSerial.Core
         public bool ManualMode(byte lpId, out string reason)
         {
             SecsMessage message = SecsSendMessageFactory.CreateS3F27Message(_options.DeviceId, lpId,
-                    0x00,
+                    (byte)EnumAccessMode.Manual,
                     HeaderType.ExcelSecs,
                     0X00,
                     1,
@@ -506,7 +506,7 @@ namespace SecsGemSerial.Core
         {
             SecsMessage message = SecsSendMessageFactory.CreateS4F101Message(_options.DeviceId,
                     (byte)TagReadMode.Transfer,
-                    0x02,
+                    (byte)EnumFormCode.LCDData,
                     HeaderType.ExcelSecs,
                     0X00,
                     1,
@@ -561,7 +561,7 @@ namespace SecsGemSerial.Core
                 tagList.Add(splitStr[i]);
             }
             SecsMessage message = SecsSendMessageFactory.CreateS4F103Message(_options.DeviceId,
-                (byte)TagWriteMode.Element, 0x02, tagList, HeaderType.ExcelSecs,
+                (byte)TagWriteMode.Element, (byte)EnumFormCode.LCDData, tagList, HeaderType.ExcelSecs,
                     0X00,
                     1,
                     0);
