@@ -2,6 +2,7 @@ using Torrozo.Core.RT.DataCenter;
 using Torrozo.Core.Util;
 using SecsGem.Core.ItemModel;
 using SecsGem.Core.Utility;
+using SecsGemSerial.Core.Exceptions;
 
 namespace SecsGemSerial.Core.Updater
 {
@@ -10,7 +11,7 @@ namespace SecsGemSerial.Core.Updater
         private const string VARIABLE_WAFER_COUNT = "Wafer_Count";
         private const string VARIABLE_WAFER_MAP = "Wafer_Map";
         private const string VARIABLE_E84_SIGNALS = "E84_Signals";
-        private const string VARIABLE_SMIF_DATA = "Smif_Data";
+        private const string VARIABLE_SMIF_DATA = Constants.SMIFDATA;
 
         private Model.SmifData smifData = new Model.SmifData();
 
